@@ -158,6 +158,10 @@ namespace TELTATRO.AppKit
 				InitDialog();
 		}
 
+		/// <summary>
+		/// On accept, OnValidateInput runs: a cancel keeps the dialog open; otherwise, unless it turned
+		/// the result into another one, the values go into AcceptPropertyBag.
+		/// </summary>
 		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
 			base.OnFormClosing(e);
