@@ -231,11 +231,10 @@ namespace TELTATRO.ExceptionReportingKit
 		ExceptionLog CreateExceptionLog()
 		{
 
-			// Application.Shared is dereferenced here before the null check below, so the check
-			// only matters for LicenseController.
-			string executable = Application.Shared.GetType().Assembly.GetName().Name;
+			// Without a shared application the executable and its version stay empty.
+			string executable = Application.Shared?.GetType().Assembly.GetName().Name;
 
-			string version = Application.Shared.ApplicationVersionString;
+			string version = Application.Shared?.ApplicationVersionString;
 			
 			string machineId = null;
 			if (Application.Shared != null && Application.Shared.LicenseController != null) {

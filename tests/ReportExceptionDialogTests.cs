@@ -84,11 +84,15 @@ public class ReportExceptionDialogTests
 	}
 
 	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void ReportNamesTheProgramAndLogsTheExceptionThenDontSendCancels(bool unhandledWithLicense)
+	[InlineData(true, true)]
+	[InlineData(false, true)]
+	[InlineData(false, false)]
+	public void ReportNamesTheProgramAndLogsTheExceptionThenDontSendCancels(bool unhandledWithLicense, bool withHost)
 	{
-		new TestHost { LicenseController = unhandledWithLicense ? new LicenseController("machine-7") : null };
+		if (withHost)
+			new TestHost { LicenseController = unhandledWithLicense ? new LicenseController("machine-7") : null };
+		else
+			typeof(TELTATRO.AppKit.Application).GetProperty("Shared").SetValue(null, null);
 		ReportExceptionDialog dialog = NewDialog(unhandledWithLicense);
 
 		Assert.Equal(DialogResult.Cancel, Drive(dialog, On<ReportExceptionDialog>(f => Click(f, "mCancel"))));
@@ -98,7 +102,7 @@ public class ReportExceptionDialogTests
 		ExceptionLog log = dialog.ExceptionLog;
 		Assert.Equal(typeof(InvalidOperationException).FullName, log.ExceptionType);
 		Assert.Equal("broken", log.ExceptionMessage);
-		Assert.Equal(typeof(TestHost).Assembly.GetName().Name, log.Executable);
+		Assert.Equal(withHost ? typeof(TestHost).Assembly.GetName().Name : string.Empty, log.Executable);
 		if (unhandledWithLicense)
 			Assert.Equal("machine-7", log.MachineID);
 		else
