@@ -236,8 +236,8 @@ namespace TELTATRO.ExceptionReportingKit
 		public void Initialize(string executable, string executableVersion, Exception exception, string machineID)
 		{
 			mDocument.DocumentElement.SetAttribute("protocol", Protocol);
-			((XmlNode)mDocument.DocumentElement).SetAttribute("executable", executable);
-			((XmlNode)mDocument.DocumentElement).SetAttribute("executableVersion", executableVersion);
+			mDocument.DocumentElement.SetAttribute("executable", executable);
+			mDocument.DocumentElement.SetAttribute("executableVersion", executableVersion);
 			// The time is the local clock at the moment of initialization, not the time the
 			// exception was thrown. LocalDate falls back to DateTime.Now when the attribute is
 			// absent, so a log without it reads as created "now".

@@ -56,11 +56,6 @@ namespace TELTATRO.XmlKit
 		{
 			element.SetAttribute(name, XmlConvert.ToString(value, XmlDateTimeSerializationMode.RoundtripKind));
 		}
-
-		public static void SetAttribute(this XmlNode node, string name, string value)
-		{
-			((XmlElement)node).SetAttribute(name, value);
-		}
 	}
 
 	/// <summary>
