@@ -124,19 +124,14 @@ namespace TELTATRO.ExceptionReportingKit
 				dlg.RunOperationOnAccept = false;
 				dlg.MacroIgnore = true;
 
-				ExceptionDialogPage p1 = new ExceptionDialogPage();
-				dlg.AddPage(p1, "Exception");
-				SystemDialogPage p2 = new SystemDialogPage();
-				dlg.AddPage(p2, "System");
-				UserDialogPage p3 = new UserDialogPage();
-				dlg.AddPage(p3, "User");
-				RawXmlDialogPage p4 = null;
+				dlg.AddPage(new ExceptionDialogPage(), "Exception");
+				dlg.AddPage(new SystemDialogPage(), "System");
+				dlg.AddPage(new UserDialogPage(), "User");
 
 				// Construction or adding of the raw XML page may throw; the log can still be
 				// viewed on the other three pages without it.
 				try {
-					p4 = new RawXmlDialogPage();
-					dlg.AddPage(p4, "Raw");
+					dlg.AddPage(new RawXmlDialogPage(), "Raw");
 				} catch { /* this version doesn't have a valid raw xml page... */ }
 
 				dlg.TopMost = this.TopMost;
@@ -149,8 +144,7 @@ namespace TELTATRO.ExceptionReportingKit
 				// Each accepted property path is written back onto the log, so only the values the
 				// pages reported are changed.
 				foreach (PropertyPath pp in dlg.AcceptPropertyBag) {
-					object v = dlg.AcceptPropertyBag[pp];
-					mLog.SetProperty(pp, v);
+					mLog.SetProperty(pp, dlg.AcceptPropertyBag[pp]);
 				}
 			}
 		}
@@ -219,8 +213,7 @@ namespace TELTATRO.ExceptionReportingKit
 				}
 
 				foreach (PropertyPath pp in dlg.AcceptPropertyBag) {
-					object v = dlg.AcceptPropertyBag[pp];
-					mLog.SetProperty(pp, v);
+					mLog.SetProperty(pp, dlg.AcceptPropertyBag[pp]);
 				}
 			}
 		}
